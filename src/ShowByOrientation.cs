@@ -1,5 +1,12 @@
 using UnityEngine;
 
+[System.Serializable]
+public class ShowHideTarget {
+	public GameObject target;
+	public DeviceOrientation[] enable;
+	public DeviceOrientation[] disable;
+}
+
 public class ShowByOrientation : MonoBehaviour {
 
 	[SerializeField]
