@@ -43,6 +43,7 @@ namespace UnityEngine.Events {
 namespace UnityEngine.UI {
 	using UnityEngine.EventSystems;
 
+	[RequireComponent (typeof (RectTransform))]
 	public class Graphic : Behaviour {
 		public Color color = Color.white;
 	}
