@@ -50,7 +50,9 @@ public class ARTests : SceneTest {
 		Assert.Equal (CameraDevice.FocusMode.FOCUS_MODE_MACRO, device.focusMode);
 		Assert.Equal (Image.PIXEL_FORMAT.RGB888, device.frameFormat);
 		setup.SwapFlashLight ();
+		setup.focusMode = CameraDevice.FocusMode.FOCUS_MODE_NORMAL;
 		UnityHost.Run (0.04f);
 		Assert.False (device.torch);
+		Assert.Equal (CameraDevice.FocusMode.FOCUS_MODE_MACRO, device.focusMode);
 	}
 }
