@@ -534,10 +534,10 @@ namespace UnityEngine {
 	}
 
 	public class RenderTexture : Texture {
-		public int width, height, depth;
+		public int width, height;
 		public FilterMode filterMode;
 		public bool useMipMap;
-		public RenderTexture (int width, int height, int depth) { this.width = width; this.height = height; this.depth = depth; }
+		public RenderTexture (int width, int height, int depth) { this.width = width; this.height = height; }
 	}
 
 	public class Renderer : Component {

@@ -12,7 +12,7 @@ namespace Vuforia {
 
 	/// <summary>The device camera: reports the torch, focus mode and frame format it is set to.</summary>
 	public class CameraDevice {
-		public enum FocusMode { FOCUS_MODE_NORMAL, FOCUS_MODE_TRIGGERAUTO, FOCUS_MODE_CONTINUOUSAUTO, FOCUS_MODE_INFINITY, FOCUS_MODE_MACRO }
+		public enum FocusMode { FOCUS_MODE_NORMAL, FOCUS_MODE_CONTINUOUSAUTO, FOCUS_MODE_MACRO }
 
 		public static CameraDevice Instance { get; } = new CameraDevice ();
 		public bool torch { get; private set; }
@@ -25,11 +25,11 @@ namespace Vuforia {
 	}
 
 	public class Image {
-		public enum PIXEL_FORMAT { UNKNOWN_FORMAT = 0, RGB565 = 1, RGB888 = 2, GRAYSCALE = 4, RGBA8888 = 16 }
+		public enum PIXEL_FORMAT { UNKNOWN_FORMAT = 0, RGB565, RGB888, GRAYSCALE, RGBA8888 }
 	}
 
 	public class TrackableBehaviour : MonoBehaviour {
-		public enum Status { NOT_FOUND, UNKNOWN, UNDEFINED, DETECTED, TRACKED, EXTENDED_TRACKED }
+		public enum Status { NOT_FOUND, DETECTED, TRACKED, EXTENDED_TRACKED }
 		public Status CurrentStatus;
 	}
 
