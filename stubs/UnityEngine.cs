@@ -29,8 +29,9 @@ namespace UnityEngine {
 
 		public static T Instantiate<T> (T original, Vector3 position, Quaternion rotation) where T : Object {
 			T copy = Instantiate (original);
-			((GameObject)(Object)copy).transform.localPosition = position;
-			((GameObject)(Object)copy).transform.localRotation = rotation;
+			var root = ((GameObject)(Object)copy).transform;
+			root.localPosition = position;
+			root.localRotation = rotation;
 			return copy;
 		}
 

@@ -31,7 +31,7 @@ public class DeviceTests : SceneTest {
 
 	static void Tilt (float degrees) {
 		float r = (90f - degrees) * Mathf.Deg2Rad;
-		Input.acceleration = new Vector3 (-System.MathF.Sin (-r), -System.MathF.Cos (r), 0f);
+		Input.acceleration = new Vector3 (System.MathF.Sin (r), -System.MathF.Cos (r), 0f);
 	}
 
 	[Fact]
