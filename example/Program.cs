@@ -23,7 +23,7 @@ static class Program {
 		}
 
 		scene.list.openApartmentDetailsButton.OnPointerClick ();
-		UnityHost.Run (0.3f);
+		UnityHost.Run (0.5f);
 		Show ("Tapped the details button", scene);
 
 		UnityHost.PressKey (KeyCode.Escape);

@@ -76,9 +76,9 @@ public class ApartmentListElement : Page
     void LoadARModel()
     {
         ObjectLoader.instance.LoadObjectByName(data.arModelName);
-        // Requires galleryImage to hold at least two sprites.
-        APListManager.instance.devHackBigPic1.sprite = data.galleryImage[0];
-        APListManager.instance.devHackBigPic2.sprite = data.galleryImage[1];
+        // Sets the detail pictures that the gallery holds, at most two.
+        if (data.galleryImage.Length > 0) APListManager.instance.devHackBigPic1.sprite = data.galleryImage[0];
+        if (data.galleryImage.Length > 1) APListManager.instance.devHackBigPic2.sprite = data.galleryImage[1];
     }
 
     public void LoadARModelButtonHandler()

@@ -41,13 +41,13 @@ public class ObjectLoader : MonoBehaviour {
 	}
 
 	public void LoadObjectByName(string objName){
+		StopAllCoroutines ();
 		StartCoroutine (LoadObjectCo (objName));
 	}
 
 	IEnumerator LoadObjectCo(string objName){
 		Debug.Log ("> Load Obj: " + objName + " " + Time.realtimeSinceStartup);
-		// Each call starts its own coroutine, so rapid calls can overlap and each one instantiates
-		// an object.
+		// Each call stops the previous call's coroutine, so only the latest object is instantiated.
 		yield return new WaitForSeconds (0.1f);
 
 		// Re-derived from the name, since LoadObjectByName can be called directly; an unknown name

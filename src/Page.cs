@@ -62,7 +62,7 @@ public class Page : MonoBehaviour {
 
 	void Start(){
 		// Links this page to the nearest ancestor Page only. Deeper pages close in a chain.
-		if(closeThisPageIfParentIsClosed)
+		if(closeThisPageIfParentIsClosed && transform.parent != null)
 			ParentPageOnClose(transform);
 
 		if (isOpenAtStart == true)

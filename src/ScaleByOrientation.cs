@@ -53,11 +53,11 @@ public class ScaleByOrientation : MonoBehaviour {
 	public DeviceOrientation iosHackOrientation = DeviceOrientation.Portrait;
 
 	void Start () {
-		// Landscape scale is height over width; e.g. 1080 by 1920 gives 0.5625 so the portrait
-		// layout fits the rotated screen.
+		// Landscape scale is the short side over the long side; e.g. 1080 by 1920 gives 0.5625 so
+		// the portrait layout fits the rotated screen.
 		scales = new DOST[] {
-			new DOST(DeviceOrientation.LandscapeLeft, (float)Screen.height/(float)Screen.width),
-			new DOST(DeviceOrientation.LandscapeRight, (float)Screen.height/(float)Screen.width),
+			new DOST(DeviceOrientation.LandscapeLeft, (float)Mathf.Min(Screen.width, Screen.height)/(float)Mathf.Max(Screen.width, Screen.height)),
+			new DOST(DeviceOrientation.LandscapeRight, (float)Mathf.Min(Screen.width, Screen.height)/(float)Mathf.Max(Screen.width, Screen.height)),
 			new DOST(DeviceOrientation.Portrait, 1f)
 		};
 

@@ -37,7 +37,7 @@ public class ShowByOrientation : MonoBehaviour {
 		foreach (var target in targets) {
 			// Starts from the current state, so orientations in neither list leave the target as
 			// it is; disable wins over enable.
-			active = target.target.activeInHierarchy;
+			active = target.target.activeSelf;
 
 			foreach (var enableOrient in target.enable) {
 				if(enableOrient == latestDeviceOrientation) {

@@ -14,8 +14,8 @@ public class ToggleGameobject : MonoBehaviour {
 
     public void Toggle()
     {
-        // Checks activeInHierarchy, so under an inactive parent this calls SetActive(true) again.
-        if(gameObject.activeInHierarchy)
+        // Checks activeSelf, so under an inactive parent the object's own flag still flips.
+        if(gameObject.activeSelf)
         {
             gameObject.SetActive(false);
         }

@@ -496,14 +496,16 @@ namespace UnityEngine {
 
 	public class ResourceRequest {
 		public Object asset;
-		public bool isDone { get { return true; } }
+		// An asynchronous load finishes a moment after it starts.
+		internal float readyAt;
+		public bool isDone { get { return Time.realtimeSinceStartup >= readyAt; } }
 	}
 
 	public static class Resources {
 		public static ResourceRequest LoadAsync<T> (string path) where T : Object {
 			Object asset;
 			UnityHost.resources.TryGetValue (path, out asset);
-			return new ResourceRequest { asset = asset as T };
+			return new ResourceRequest { asset = asset as T, readyAt = Time.realtimeSinceStartup + 0.05f };
 		}
 
 		public static void UnloadUnusedAssets () {

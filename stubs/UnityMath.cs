@@ -112,6 +112,7 @@ namespace UnityEngine {
 		public static float Clamp01 (float v) { return Clamp (v, 0f, 1f); }
 		public static float Abs (float v) { return Math.Abs (v); }
 		public static float Min (float a, float b) { return Math.Min (a, b); }
+		public static float Max (float a, float b) { return Math.Max (a, b); }
 		public static float Sqrt (float v) { return MathF.Sqrt (v); }
 		public static float Pow (float v, float p) { return MathF.Pow (v, p); }
 		public static float Atan2 (float y, float x) { return MathF.Atan2 (y, x); }

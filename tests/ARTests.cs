@@ -16,7 +16,7 @@ public class ARTests : SceneTest {
 		s.loader.LoadObjectByName ("FlatPenthouse");
 		UnityHost.Frame ();
 		Assert.Equal (new[] { "FlatGarden(Clone) hidden" }, Models (s));
-		UnityHost.Run (0.1f);
+		UnityHost.Run (0.5f);
 		Assert.Equal (new[] { "FlatPenthouse(Clone)" }, Models (s));
 		s.loader.DestroyLoadedObject ();
 		Assert.Empty (Models (s));
@@ -28,12 +28,16 @@ public class ARTests : SceneTest {
 		UnityHost.log.Clear ();
 		s.loader.LoadObject (-3);
 		s.loader.StepObject (5);
-		UnityHost.Run (0.2f);
+		UnityHost.Run (0.5f);
 		Assert.Equal (new[] { "FlatPenthouse(Clone) hidden" }, Models (s));
 		s.loader.LoadObject (1);
 		s.loader.StepObject (-1);
-		UnityHost.Run (0.2f);
+		UnityHost.Run (0.5f);
 		Assert.Equal (new[] { "FlatPenthouse", "FlatGarden" }, Logged ("> Load Obj").Select (l => l.Split (' ')[3]));
+		s.loader.StepObject (1);
+		s.loader.StepObject (-1);
+		UnityHost.Run (1f);
+		Assert.Equal (new[] { "FlatGarden(Clone) hidden" }, Models (s));
 	}
 
 	[Fact]

@@ -11,19 +11,24 @@ public class DeviceTests : SceneTest {
 		var layout = Add<RotateByOrientation> ("Layout");
 		layout.gameObject.AddComponent<ScaleByOrientation> ();
 		var landscapeOnly = Add<Text> ("LandscapeOnly", layout.transform).gameObject;
+		var closedPage = new GameObject ("ClosedPage");
+		closedPage.SetActive (false);
+		var inClosedPage = Add<Text> ("InClosedPage", closedPage.transform).gameObject;
 		layout.gameObject.AddComponent<ShowByOrientation> ().targets = new[] { new ShowHideTarget {
 			target = landscapeOnly,
 			enable = new[] { DeviceOrientation.LandscapeLeft, DeviceOrientation.LandscapeRight },
-			disable = new[] { DeviceOrientation.Portrait } } };
+			disable = new[] { DeviceOrientation.Portrait } },
+			new ShowHideTarget { target = inClosedPage, enable = new DeviceOrientation[0], disable = new DeviceOrientation[0] } };
 		UnityHost.Frame ();
 		Assert.False (landscapeOnly.activeSelf);
 		Input.deviceOrientation = DeviceOrientation.LandscapeLeft;
 		UnityHost.Frame ();
 		Assert.InRange (Angle (layout.transform, -90f), 1f, 89f);
 		Assert.True (landscapeOnly.activeSelf);
+		Assert.True (inClosedPage.activeSelf);
 		UnityHost.Run (2f);
 		Assert.Equal (0f, Angle (layout.transform, -90f));
-		Assert.Equal (1920f / 1080f, layout.transform.localScale.x);
+		Assert.Equal (1080f / 1920f, layout.transform.localScale.x);
 		Input.deviceOrientation = DeviceOrientation.LandscapeRight;
 		UnityHost.Run (2f);
 		Assert.Equal (0f, Angle (layout.transform, 90f));

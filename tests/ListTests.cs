@@ -66,7 +66,7 @@ public class ListTests : SceneTest {
 		UnityHost.Run (0.3f);
 		UnityHost.log.Clear ();
 		Tap (s.list.openApartmentDetailsButton);
-		UnityHost.Run (0.3f);
+		UnityHost.Run (0.5f);
 		Assert.StartsWith ("> Load Obj: FlatPenthouse ", Assert.Single (Logged ("> Load Obj")));
 		Assert.Equal ("FlatPenthouse(Clone)", s.target.GetComponentInChildren<MeshRenderer> ().transform.parent.name);
 		Assert.Equal (new[] { s.list.data[1].galleryImage[0], s.list.data[1].galleryImage[1] },

@@ -47,6 +47,11 @@ public class WidgetTests : SceneTest {
 		Assert.False (toggle.gameObject.activeSelf);
 		toggle.Toggle ();
 		Assert.True (toggle.gameObject.activeSelf);
+		var closed = new GameObject ("Closed");
+		closed.SetActive (false);
+		toggle.transform.SetParent (closed.transform);
+		toggle.Toggle ();
+		Assert.False (toggle.gameObject.activeSelf);
 	}
 
 	[Fact]
