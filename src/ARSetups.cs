@@ -35,8 +35,8 @@ public class ARSetups : MonoBehaviour {
 		if (!isSetuped) {
 			CameraDevice.Instance.SetFlashTorchMode (flashLight);
 			CameraDevice.Instance.SetFocusMode(focusMode);
-			// A zero pixel format is treated as unset and the frame format is left alone.
-			if (pixelFormat != 0) {
+			// An unknown pixel format is treated as unset and the frame format is left alone.
+			if (pixelFormat != Image.PIXEL_FORMAT.UNKNOWN_FORMAT) {
 				CameraDevice.Instance.SetFrameFormat(pixelFormat, true);
 			}
 			isSetuped = true;
