@@ -104,7 +104,6 @@ public class APListManager : MonoBehaviour {
 		});
 	}
 
-	static Action<ApartmentListElement> co;
 	void DoThisOnElements (Action<ApartmentListElement> doThis) {
 		if (elements != null && elements.Length > 0) {
 			foreach (ApartmentListElement u in elements) {
