@@ -77,7 +77,7 @@ public class APListManager : MonoBehaviour {
 		foreach (var d in data) {
 			// One row per data entry, cloned from the reference element; localScale and rotation
 			// are reset because reparenting under a canvas can change them.
-			GameObject g = (GameObject)Instantiate (listElement.gameObject);
+			GameObject g = Instantiate (listElement.gameObject);
 			g.transform.SetParent (targetTransform);
 			g.transform.localScale = Vector3.one;
 			g.transform.localRotation = Quaternion.identity;

@@ -34,7 +34,7 @@ public class ButtonTitleToHeaderManager : MonoBehaviour {
 		
 		// The clone's Start has not run yet, so rect, button and title below are the values copied
 		// from the tapped button.
-		GameObject go = Instantiate (newTitle.gameObject, newTitle.gameObject.transform.position, Quaternion.identity) as GameObject;
+		GameObject go = Instantiate (newTitle.gameObject, newTitle.gameObject.transform.position, Quaternion.identity);
 		RemoveHeaderTitle ();
 
 		ActiveTitle = go.GetComponent<ButtonTitleToHeaderBtn> ();

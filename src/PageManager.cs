@@ -29,8 +29,8 @@ public class PageManager : MonoBehaviour
     /// </summary>
     public PageBackBtn AddBackButton(Button.ButtonClickedEvent backButtonClick)
     {
-        GameObject obj = (Instantiate(backButtonReference.gameObject, backButtonReference.gameObject.transform.position,
-           Quaternion.identity) as GameObject);
+        GameObject obj = Instantiate(backButtonReference.gameObject, backButtonReference.gameObject.transform.position,
+           Quaternion.identity);
         obj.SetActive(true);
         obj.transform.SetParent(backButtonReference.transform.parent);
         PageBackBtn nuBtn = obj.GetComponent<PageBackBtn>();
