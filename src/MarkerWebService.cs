@@ -72,8 +72,7 @@ public class MarkerWebService : MonoBehaviour {
 		ASCIIEncoding encoding = new ASCIIEncoding ();
 		byte[] bytes = encoding.GetBytes (str);
 		SHA1CryptoServiceProvider hash = new SHA1CryptoServiceProvider ();
-		string result = BitConverter.ToString (hash.ComputeHash (bytes)).Replace ("-", String.Empty).ToLower (); 
-		return result;
+		return BitConverter.ToString (hash.ComputeHash (bytes)).Replace ("-", String.Empty).ToLower ();
 	}
 
 	public void OpenMarkerUrl () {
