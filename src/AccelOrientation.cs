@@ -90,14 +90,14 @@ public class AccelOrientation : MonoBehaviour {
 		StartCoroutine (UpdateRotation ());
 	}
 
-	void UpdateOrientations (Orientation no) {
-		if (activeOrientation == no)
+	void UpdateOrientations (Orientation newOrientation) {
+		if (activeOrientation == newOrientation)
 			return;
 
-		activeOrientation = no;
+		activeOrientation = newOrientation;
 
 		DeviceOrientation d = DeviceOrientation.Portrait;
-		switch (no) {
+		switch (newOrientation) {
 		case Orientation.LEFT:
 			d = DeviceOrientation.LandscapeLeft;
 			break;

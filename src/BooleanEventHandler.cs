@@ -15,8 +15,8 @@ public class BooleanEventHandler : MonoBehaviour {
 	/// One-shot events run once and are replaced with empty events, dropping their listeners for
 	/// every later call.
 	/// </summary>
-	public void BoolEventHandler(bool _variable){
-		if (_variable) {
+	public void BoolEventHandler(bool value){
+		if (value) {
 			if(trueHandlers != null)
 				trueHandlers.Invoke();
 		
